@@ -2,11 +2,8 @@ using Tekla;
 using Tekla.Structures;
 using Tekla.Structures.Model;
 using Tekla.Structures.Geometry3d;
-using Hierarchy = Tekla.Structures.Model.Hierarchy;
 using Tekla.Structures.Model.UI;
-using Communicator;
-using TSTitem;
-using Defs;
+using static TeklaAPI.Defs;
 
 namespace TeklaAPI
 {

@@ -3,11 +3,8 @@ using Tekla;
 using Tekla.Structures;
 using Tekla.Structures.Model;
 using Tekla.Structures.Geometry3d;
-using Hierarchy = Tekla.Structures.Model.Hierarchy;
 using Tekla.Structures.Model.UI;
-using Communicator;
-using TSTitem;
-using Defs;
+using static TeklaAPI.Defs;
 
 namespace TeklaAPI
 {
@@ -85,7 +82,7 @@ namespace TeklaAPI
                         ModelObjectEnumerator tModelObjects = tModelObjSelector.GetAllObjects();
                         while (tModelObjects.MoveNext())
                         {
-                            Beam B = tModelObjects.Current as Beam;
+                            Tekla.Structures.Model.Beam B = tModelObjects.Current as Tekla.Structures.Model.Beam;
                             if (B != null)
                             {
                                 iRetValue = 2; //VALID_MODEL_OPEN

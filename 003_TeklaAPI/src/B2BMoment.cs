@@ -36,7 +36,7 @@ namespace TeklaAPI
 
             // The secondary member must be a Beam. Otherwise oB is null and the Modify call below
             // throws.
-            Beam oB = oBeam1 as Beam;
+            Tekla.Structures.Model.Beam oB = oBeam1 as Tekla.Structures.Model.Beam;
 
             // Only a beam that is shallower than the parent and has zero Y eccentricity is
             // shifted, by half the height difference. A parent of 400 and a beam of 300 give a

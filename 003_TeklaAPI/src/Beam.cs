@@ -1,12 +1,9 @@
 using Tekla;
 using Tekla.Structures;
-using Tekla.Structures.ModelInternal;
 using Tekla.Structures.Model;
 using Tekla.Structures.Model.UI;
 using Tekla.Structures.Geometry3d;
 using Tekla.Structures.Model;
-using Tekla.Structures.Solid;
-using Tekla.Structures.Filtering.Categories;
 
 namespace TeklaAPI
 {

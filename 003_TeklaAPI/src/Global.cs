@@ -4,7 +4,7 @@ using Tekla.Structures.Geometry3d;
 
 namespace TeklaAPI
 {
-    public class Global
+    public partial class Global
     {
         /// <summary>
         /// Maps a grade name to the modeller's material name in place. Keys must match exactly,
@@ -277,7 +277,7 @@ namespace TeklaAPI
     /// These data structs are passed by ref to the Add methods. Their float fields are widened to
     /// double when passed to SetAttribute.
     /// </summary>
-    public class Defs
+    public partial class Defs
     {
         public static string strTeklaVersion;
 

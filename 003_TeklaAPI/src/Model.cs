@@ -66,7 +66,7 @@ namespace TeklaAPI
                     // such an object is enumerated.
                     while (oMEnumerator.MoveNext())
                     {
-                        Beam oColumn = oMEnumerator.Current as Beam;
+                        Tekla.Structures.Model.Beam oColumn = oMEnumerator.Current as Tekla.Structures.Model.Beam;
                         if (oColumn != null)
                         {
                             nResult = 2;
@@ -74,7 +74,7 @@ namespace TeklaAPI
                         }
                         else
                         {
-                            ContourPlate oCPlate = oMEnumerator.Current as ContourPlate;
+                            Tekla.Structures.Model.ContourPlate oCPlate = oMEnumerator.Current as Tekla.Structures.Model.ContourPlate;
                             if (oCPlate != null)
                             {
                                 nResult = 2;

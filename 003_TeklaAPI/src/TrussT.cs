@@ -28,7 +28,7 @@ namespace TeklaAPI
             objBrace.GetReportProperty("END_Z", ref dBrace_EndZ);
             objChord.GetReportProperty("START_Z", ref dChord_StartZ);
             objChord.GetReportProperty("END_Z", ref dChord_EndZ);
-            Tekla.Structures.Model.Beam tmpBeam = objBrace as Beam;
+            Tekla.Structures.Model.Beam tmpBeam = objBrace as Tekla.Structures.Model.Beam;
             // Ends are matched by Z only, within 0.01. beSet lets the first match win, so
             // brace-start checks beat brace-end checks and at most one end is offset.
             if (Math.Abs(dBrace_StartZ - dChord_StartZ) < 0.01) //XY 平面相等
