@@ -28,6 +28,7 @@ namespace TeklaAPI
             Picker oPicker = new Picker();
             
             TeklaOrigo = oPicker.PickPoint("Kérem adja meg a referencia pontot");
+            m_bTeklaOrigo = true;
 
         }
 
