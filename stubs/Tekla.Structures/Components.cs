@@ -3,6 +3,8 @@
 // attribute files.
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
+using System.Text;
 using Tekla.Structures.Geometry3d;
 
 namespace Tekla.Structures.Model
@@ -81,6 +83,16 @@ namespace Tekla.Structures.Model
         internal override bool CanInsert()
         {
             return base.CanInsert() && IsInModel(primaryObject);
+        }
+
+        public override string ToString()
+        {
+            StringBuilder text = new StringBuilder(Number + " \"" + Name + "\":");
+            foreach (KeyValuePair<string, object> attribute in attributes)
+            {
+                text.AppendFormat(CultureInfo.InvariantCulture, attribute.Value is string ? " {0}=\"{1}\"" : " {0}={1}", attribute.Key, attribute.Value);
+            }
+            return text.ToString();
         }
     }
 

@@ -1,5 +1,7 @@
 // Stand-in for the Tekla Structures Open API (Tekla.Structures.Geometry3d), so that the library
 // runs without Tekla Structures.
+using System.Globalization;
+
 namespace Tekla.Structures.Geometry3d
 {
     public class Point
@@ -21,6 +23,11 @@ namespace Tekla.Structures.Geometry3d
 
         public Point(Point point) : this(point.X, point.Y, point.Z)
         {
+        }
+
+        public override string ToString()
+        {
+            return string.Format(CultureInfo.InvariantCulture, "({0}, {1}, {2})", X, Y, Z);
         }
     }
 

@@ -2,6 +2,7 @@
 // without Tekla Structures: one in-memory model at a time, opened and closed through ModelSession.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using Tekla.Structures.Geometry3d;
 
 namespace Tekla.Structures.Model
@@ -34,6 +35,19 @@ namespace Tekla.Structures.Model
         internal static bool IsOpen
         {
             get { return Name != null; }
+        }
+
+        /// <summary>
+        /// Stand-in only: writes every object in the model with its ID and type, a part's profile
+        /// and points, and a component's number, name and attributes.
+        /// </summary>
+        public static void Print(TextWriter writer)
+        {
+            writer.WriteLine("Model \"{0}\" holds:", Name);
+            foreach (ModelObject modelObject in Objects.Values)
+            {
+                writer.WriteLine("  {0} {1} {2}", modelObject.Identifier.ID, modelObject.GetType().Name, modelObject);
+            }
         }
     }
 
@@ -216,6 +230,11 @@ namespace Tekla.Structures.Model
             EndPoint = endPoint;
         }
 
+        public override string ToString()
+        {
+            return Profile.ProfileString + " " + StartPoint + " - " + EndPoint;
+        }
+
         /// <summary>
         /// The end points, the gross length between them, and the profile's dimensions from the
         /// catalogue; false, with value unchanged, for anything else.
@@ -270,6 +289,11 @@ namespace Tekla.Structures.Model
         {
             Contour.ContourPoints.Add(contourPoint);
             return true;
+        }
+
+        public override string ToString()
+        {
+            return Profile.ProfileString + " " + Material.MaterialString + " " + string.Join(" ", Contour.ContourPoints);
         }
     }
 }
