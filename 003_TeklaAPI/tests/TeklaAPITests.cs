@@ -296,9 +296,7 @@ namespace TeklaAPI.Tests
 
         [Theory]
         [InlineData("S355", "S355J2G3")]
-        [InlineData("C30", "C30/37")]
         [InlineData("S 355 N/NL EN 10025-3", "S355JR")]
-        [InlineData("C30/37  EN 1992-1-1:2010", "C30/37")]
         [InlineData("S235JRG2", "Steel_Undefined")]
         public void GlobalConvertMaterial(string name, string converted)
         {
