@@ -81,6 +81,8 @@ namespace TeklaAPI
                 }
             }
 
+            Global.ConvertMaterial(ref strMaterialGP);
+
             if ((20 == GP.nUpperConnType) || (20 == GP.nMiddleConnType) || (20 == GP.nLowerConnType))
             {
                 ModelObject oPrimary = tmodel.SelectModelObject(new Identifier(GP.nParent_ID));
@@ -95,8 +97,6 @@ namespace TeklaAPI
                 oConnection.Name = "Splice plate bracing";
                 // The template is loaded before the explicit values so that these override it.
                 oConnection.LoadAttributesFromFile("standard");
-
-                Global.ConvertMaterial(ref strMaterialGP);
 
                 oConnection.SetAttribute("cdist1", GP.fGPlateCuu);
                 oConnection.SetAttribute("cdist2", GP.fGPlateCul);
@@ -239,7 +239,6 @@ namespace TeklaAPI
                         }
                 }
 
-                Global.ConvertMaterial(ref strMaterialGP);
                 // The cdist values map in reverse order from type 20: Cuu goes to cdist3 and Cll
                 // to cdist1.
                 oConnection.SetAttribute("cdist3", GP.fGPlateCuu);

@@ -265,6 +265,11 @@ namespace TeklaAPI.Tests
             Assert.Equal(16.0, Attr(c, "diameter" + lower));
             Assert.Equal(6 / (4 / nb), Attr(c, "nb" + lower));
             Assert.Equal(bMiddle ? 12.0 : (object)null, Attr(c, bMiddle ? "diameter3" : "diameter4"));
+
+            // With types 20 and 28 in one call, both components carry the gusset grade converted once
+            GP.nLowerConnType = 28;
+            Assert.True(GussetPlate.Add(ref GP, ref UP, ref MI, ref LO, "S235", "S235", "S235", "S235", "8.8", "8.8", "8.8", "S355", "S275", "S235"));
+            Assert.Equal(new[] { "S235JRG2", "S235JRG2" }, new[] { Attr(Components(20).Last(), "mat"), Attr(Components(11).Single(), "mat") });
         }
 
         [Theory]
