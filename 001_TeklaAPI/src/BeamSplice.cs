@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using Tekla.Structures.Model;
 using Tekla.Structures;
 using Tekla.Structures.Geometry3d;
@@ -9,7 +10,8 @@ namespace TeklaAPI
     {
         /// <summary>
         /// When bInline is true this adds an apex haunch (component 106). Otherwise it adds two
-        /// rigid plate connections through RigidPlateCon, one per direction.
+        /// rigid plate connections through RigidPlateCon, one per direction, and is true only when
+        /// both are inserted.
         /// </summary>
         public static bool AddRigidPlate(ref Defs.t_PlateCon RP,
             string strEndPlateMaterialData,
@@ -40,7 +42,7 @@ namespace TeklaAPI
                 int chm = RP.nParent_ID;
                 RP.nParent_ID = RP.nBeam_ID;
                 RP.nBeam_ID = chm;
-                bRes = RigidPlateCon.Add(ref RP, strEndPlateMaterialData, strBoltRowPosition, strBoltMaterialData, false);
+                bRes &= RigidPlateCon.Add(ref RP, strEndPlateMaterialData, strBoltRowPosition, strBoltMaterialData, false);
                 return bRes;
             }
 
@@ -192,9 +194,9 @@ namespace TeklaAPI
             Conn.SetAttribute("nw", SP_Web.nBoltColNumber);          
             Conn.SetAttribute("lba", SP_Web.fBolte1);
             Conn.SetAttribute("rb1", SP_Web.fBolte1);
-            Conn.SetAttribute("lbd", SP_Web.fBoltp1.ToString());
+            Conn.SetAttribute("lbd", SP_Web.fBoltp1.ToString(CultureInfo.InvariantCulture));
             Conn.SetAttribute("rw1", SP_Web.fBolte2);
-            Conn.SetAttribute("lwd", SP_Web.fBoltp2.ToString());
+            Conn.SetAttribute("lwd", SP_Web.fBoltp2.ToString(CultureInfo.InvariantCulture));
 
             Conn.SetAttribute("tol2", SP_Web.fSplicegap);
 
@@ -206,10 +208,10 @@ namespace TeklaAPI
             Conn.SetAttribute("nw2", SP_Flange.nBoltColNumber / 2);
             Conn.SetAttribute("lba2", SP_Flange.fBolte1);
             Conn.SetAttribute("rb21", SP_Flange.fBolte1);
-            Conn.SetAttribute("lbd2", SP_Flange.fBoltp1.ToString());           
+            Conn.SetAttribute("lbd2", SP_Flange.fBoltp1.ToString(CultureInfo.InvariantCulture));           
 
             Conn.SetAttribute("rw21", SP_Flange.fBolte2);
-            Conn.SetAttribute("lwd2", SP_Flange.fBoltp2.ToString());
+            Conn.SetAttribute("lwd2", SP_Flange.fBoltp2.ToString(CultureInfo.InvariantCulture));
              double dy;
             if (SP_Flange.nBoltColNumber > 2)
             {

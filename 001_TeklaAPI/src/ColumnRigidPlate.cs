@@ -1,3 +1,4 @@
+using System.Globalization;
 using Tekla.Structures.Model;
 using Tekla.Structures;
 using Tekla.Structures.Geometry3d;
@@ -62,6 +63,8 @@ namespace TeklaAPI
             Detail_Conn.SetAttribute("cut", 1);
 
             Detail_Conn.SetAttribute("diameter", RP.fBoltDiameter);         
+            string strBoltType = Global.ConvertBoltType(strBoltMaterialData);
+            Detail_Conn.SetAttribute("screwdin", strBoltType);
             Detail_Conn.SetAttribute("rw1", RP.fEndPlatew1);
             Detail_Conn.SetAttribute("rw2", RP.fEndPlatew1);
 
@@ -70,7 +73,7 @@ namespace TeklaAPI
             // and w2 120 give "70 160 70". Edge plus spacings then add back to 50 + 70 + 160 + 70
             // + 50 = 400.
             float Lwdpw = RP.fEndPlatebp - (2 * (RP.fEndPlatew1 + Lwdw)) ;
-            string strNewLwd = Lwdw.ToString() + " " + Lwdpw.ToString() + " " + Lwdw.ToString();
+            string strNewLwd = Lwdw.ToString(CultureInfo.InvariantCulture) + " " + Lwdpw.ToString(CultureInfo.InvariantCulture) + " " + Lwdw.ToString(CultureInfo.InvariantCulture);
 
             Detail_Conn.SetAttribute("lwd", strNewLwd);
             Detail_Conn.SetAttribute("lbd", strBoltRowPosition);

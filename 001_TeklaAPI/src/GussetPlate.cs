@@ -212,9 +212,9 @@ namespace TeklaAPI
 
                 oConnection.Number = 11; //For GP
                 oConnection.Name = "Splice plate angle bracing";
+                oConnection.LoadAttributesFromFile("standard");
                 oConnection.SetAttribute("er", 20);
                 oConnection.SetAttribute("adist1", 20);
-                oConnection.LoadAttributesFromFile("standard");
 
 
 

@@ -229,6 +229,7 @@ namespace TeklaAPI.Tests
             Assert.Equal(nColumn, PrimaryID(d));
             Assert.Equal(new[] { 100.0, 200, 0 }, new[] { d.GetReferencePoint().X, d.GetReferencePoint().Y, d.GetReferencePoint().Z });
             Assert.Equal("70 160 70", Attr(d, "lwd"));
+            Assert.Equal("7991-8.8", Attr(d, "screwdin"));
             Assert.Equal(2, Attr(d, "atab1"));
             Assert.Equal(atab2, Attr(d, "atab2"));
             Assert.Equal(150.0, Attr(d, "bpl1"));
@@ -293,7 +294,8 @@ namespace TeklaAPI.Tests
 
             BaseComponent c = Components(11).Single();
             Assert.Equal(zsuunta, Attr(c, "zsuunta"));
-            Assert.Equal(new object[] { 4, 60.0, 55.0 }, new[] { Attr(c, "nb"), Attr(c, "lwd"), Attr(c, "cdist3") });
+            // er and adist1 are set after the standard file, so they are kept
+            Assert.Equal(new object[] { 4, 60.0, 55.0, 20, 20 }, new[] { Attr(c, "nb"), Attr(c, "lwd"), Attr(c, "cdist3"), Attr(c, "er"), Attr(c, "adist1") });
         }
 
         [Fact]

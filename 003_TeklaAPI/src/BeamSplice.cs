@@ -9,8 +9,8 @@ namespace TeklaAPI
     {
         /// <summary>
         /// Builds an apex haunch splice when bInline is true. Otherwise it makes two rigid end
-        /// plates through RigidPlateCon.Add, one from each member, and returns the result of the
-        /// second call.
+        /// plates through RigidPlateCon.Add, one from each member, and returns true only when both
+        /// calls succeed.
         /// </summary>
         public static bool Add(ref Defs.t_PlateCon RP, string strEndPlateMaterialData, string strBoltRowPosition, string strBoltMaterialData, bool bInline)
         {
@@ -38,7 +38,7 @@ namespace TeklaAPI
                 int nTemp = RP.nParent_ID;
                 RP.nParent_ID = RP.nBeam_ID;
                 RP.nBeam_ID = nTemp;
-                bResult = RigidPlateCon.Add(ref RP, strEndPlateMaterialData, strBoltRowPosition, strBoltMaterialData, false);
+                bResult &= RigidPlateCon.Add(ref RP, strEndPlateMaterialData, strBoltRowPosition, strBoltMaterialData, false);
                 return bResult;
             }
 

@@ -1,3 +1,4 @@
+using System.Globalization;
 using Tekla.Structures.Geometry3d;
 using Tekla.Structures.Model;
 
@@ -50,7 +51,7 @@ namespace TeklaAPI
             detail.SetAttribute("rw1", -2147483648.0); //缺省
             // The plate width is reduced by w1 on each side, so bp 400 and w1 60 give "280".
             double dTemp = RP.fEndPlatebp - 2 * RP.fEndPlatew1;
-            string temp = dTemp.ToString();
+            string temp = dTemp.ToString(CultureInfo.InvariantCulture);
             detail.SetAttribute("lwd", temp);
             detail.SetAttribute("w2_size", RP.fWeldAwfu);
             detail.SetAttribute("w2_size2", RP.fWeldAwfu);
@@ -125,7 +126,7 @@ namespace TeklaAPI
             cPlate.Position.Plane = Position.PlaneEnum.MIDDLE;
             string tmpString = "BL";
             // Thickness 12 gives "BL12" and 12.5 gives "BL12.5".
-            tmpString += fThickness.ToString();
+            tmpString += fThickness.ToString(CultureInfo.InvariantCulture);
             cPlate.Profile.ProfileString = tmpString;
             cPlate.Insert();
 
@@ -183,6 +184,8 @@ namespace TeklaAPI
 
             //生成螺栓 
             detail.SetAttribute("diameter", RP.fBoltDiameter);
+            string bBolt = Global.ConvertBoltType(strBoltMaterialData);
+            detail.SetAttribute("screwdin", bBolt);
             detail.SetAttribute("rw1", RP.fEndPlatew1);
             detail.SetAttribute("rw2", RP.fEndPlatew1);
 
@@ -190,7 +193,7 @@ namespace TeklaAPI
             // 50 and w2 100 give "50 300 50".
             float fTemp = RP.fEndPlatew2 - RP.fEndPlatew1;
             float fTemp2 = RP.fEndPlatebp - 2 * (RP.fEndPlatew1 + fTemp);
-            string temp = fTemp.ToString() + " " + fTemp2.ToString() + " " + fTemp.ToString();
+            string temp = fTemp.ToString(CultureInfo.InvariantCulture) + " " + fTemp2.ToString(CultureInfo.InvariantCulture) + " " + fTemp.ToString(CultureInfo.InvariantCulture);
             detail.SetAttribute("lwd", temp);
             detail.SetAttribute("lbd", strBoltRowPosition);
             // Four bolts across match the three spacings in lwd.

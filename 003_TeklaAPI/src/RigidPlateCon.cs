@@ -1,3 +1,4 @@
+using System.Globalization;
 using Tekla.Structures.Geometry3d;
 using Tekla.Structures.Model;
 
@@ -79,7 +80,7 @@ namespace TeklaAPI
             connection.SetAttribute("rw2", -2147483648.0); //缺省值
             // Same width rule as the base plate: bp 400 and w1 60 give "280".
             double fTemp = RP.fEndPlatebp - 2 * RP.fEndPlatew1;
-            string strTemp = fTemp.ToString();
+            string strTemp = fTemp.ToString(CultureInfo.InvariantCulture);
             connection.SetAttribute("lwd", strTemp);
             connection.SetAttribute("lbd", strBoltRowPosition);
             connection.SetAttribute("rb1", RP.fe1);
@@ -233,7 +234,7 @@ namespace TeklaAPI
             connection.SetAttribute("screwdin", strBolt);
             connection.SetAttribute("nb", RP.nBoltRowNumber);
             double fTemp = RP.fEndPlatebp - 2 * RP.fEndPlatew1;
-            string temp = fTemp.ToString();
+            string temp = fTemp.ToString(CultureInfo.InvariantCulture);
             connection.SetAttribute("lwd", temp);
             connection.SetAttribute("lbd", strBoltRowPosition);
             connection.SetAttribute("lbtyp", 1);

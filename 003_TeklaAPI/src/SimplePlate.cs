@@ -1,3 +1,4 @@
+using System.Globalization;
 using Tekla;
 using Tekla.Structures;
 using Tekla.Structures.Model;
@@ -42,10 +43,6 @@ namespace TeklaAPI
                     {
                         aTeklaConnection.Number = 14;
                         aTeklaConnection.Name = "SimplePlate";
-
-                        aTeklaConnection.SetAttribute("tpl2", SP.fEndPlatetp);
-                        aTeklaConnection.SetAttribute("hpl2", SP.fEndPlatehp);
-                        aTeklaConnection.SetAttribute("bpl2", SP.fEndPlatebp);
                         aTeklaConnection.PositionType = PositionTypeEnum.MIDDLE_PLANE;
                         break;
                     }
@@ -64,6 +61,12 @@ namespace TeklaAPI
             // Loads the "standard" attribute file. Everything set after this line overrides the
             // values from that file.
             aTeklaConnection.LoadAttributesFromFile("standard");
+            if (eJointType == Defs.e_JointType.eJBeamSplice)
+            {
+                aTeklaConnection.SetAttribute("tpl2", SP.fEndPlatetp);
+                aTeklaConnection.SetAttribute("hpl2", SP.fEndPlatehp);
+                aTeklaConnection.SetAttribute("bpl2", SP.fEndPlatebp);
+            }
             aTeklaConnection.AutoDirectionType = AutoDirectionTypeEnum.AUTODIR_SPLICE;
             // The up direction is global Z. Only the direction of this vector is used.
             aTeklaConnection.UpVector = new Vector(0, 0, 1000);
@@ -105,7 +108,7 @@ namespace TeklaAPI
             // Bolt gauge is the plate width less both edge distances, e.g. bp 200 and w1 40 give
             // 120. It is passed as a string.
             double fLwd = SP.fEndPlatebp - 2 * SP.fEndPlatew1;
-            string arf = fLwd.ToString();
+            string arf = fLwd.ToString(CultureInfo.InvariantCulture);
             aTeklaConnection.SetAttribute("lwd", arf);
             #endregion
 

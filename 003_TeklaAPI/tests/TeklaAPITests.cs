@@ -188,7 +188,8 @@ namespace TeklaAPI.Tests
 
             Detail d = (Detail)Components(1014).Single();
             Assert.Equal(new[] { 100.0, 200, 0 }, XYZ(d.GetReferencePoint()));
-            Assert.Equal(new object[] { "70 160 70", 2, 1, 150.0 }, new[] { Attr(d, "lwd"), Attr(d, "atab1"), Attr(d, "atab2"), Attr(d, "bpl1") });
+            Assert.Equal(new object[] { "70 160 70", "7991-8.8", 2, 1, 150.0 },
+                         new[] { Attr(d, "lwd"), Attr(d, "screwdin"), Attr(d, "atab1"), Attr(d, "atab2"), Attr(d, "bpl1") });
         }
 
         [Theory]

@@ -1,6 +1,6 @@
 // Stand-in for the Tekla Structures Open API (Tekla.Structures.Model components), so that the
 // library runs without Tekla Structures. Components keep their attributes by name; there are no
-// attribute files.
+// attribute files, so loading one puts every attribute back to its default (unset).
 using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
@@ -32,10 +32,12 @@ namespace Tekla.Structures.Model
         }
 
         /// <summary>
-        /// Keeps the attributes set before and after it: the stand-in has no attribute files.
+        /// The file gives every attribute its value, so those set before it are lost. The stand-in
+        /// has no attribute files: every attribute goes back to its default (unset).
         /// </summary>
         public bool LoadAttributesFromFile(string fileName)
         {
+            attributes.Clear();
             return true;
         }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using Tekla.Structures;
 using Tekla.Structures.Model;
 using Tekla.Structures.Geometry3d;
@@ -41,10 +42,6 @@ namespace TeklaAPI
                 case Defs.e_JointType.eJBeamSplice:
                     connection.Number = 14;
                     connection.Name = "SimplePlate";
-
-                    connection.SetAttribute("tpl2", SP.fEndPlatetp);
-                    connection.SetAttribute("hpl2", SP.fEndPlatehp);
-                    connection.SetAttribute("bpl2", SP.fEndPlatebp);
                     connection.PositionType = PositionRelative;
                     break;
 
@@ -58,6 +55,12 @@ namespace TeklaAPI
             connection.SetPrimaryObject(parentObject);
             connection.SetSecondaryObject(beamObject);
             connection.LoadAttributesFromFile("standard");
+            if (eJointType == Defs.e_JointType.eJBeamSplice)
+            {
+                connection.SetAttribute("tpl2", SP.fEndPlatetp);
+                connection.SetAttribute("hpl2", SP.fEndPlatehp);
+                connection.SetAttribute("bpl2", SP.fEndPlatebp);
+            }
 
             // The up vector points along global Z.
             connection.AutoDirectionType = AutoDirectionZAxisWithFlanges;
@@ -96,7 +99,7 @@ namespace TeklaAPI
             // Row distance is the plate width less both edge distances, e.g. 200 - 2*50 = 100, and
             // it is sent as text.
             double fRowDist = SP.fEndPlatebp - 2*SP.fEndPlatew1;
-            string strRowDist = fRowDist.ToString();
+            string strRowDist = fRowDist.ToString(CultureInfo.InvariantCulture);
             connection.SetAttribute("lwd", strRowDist);
 
             // The commit runs even when the insert fails, so the caller learns of a failure only
