@@ -3,7 +3,6 @@ using Tekla.Structures;
 using Tekla.Structures.Model;
 using Tekla.Structures.Model.UI;
 using Tekla.Structures.Geometry3d;
-using Tekla.Structures.Model;
 
 namespace TeklaAPI
 {
