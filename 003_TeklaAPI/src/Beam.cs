@@ -73,7 +73,7 @@ namespace TeklaAPI
                 {
                     case 1:
                         TeklaBeam.Position.Rotation = Position.RotationEnum.TOP;
-                        TeklaBeam.Position.DepthOffset = (float)(fBeamSecH / 2 - fBeamSecSz + fEccentricityZ);
+                        TeklaBeam.Position.DepthOffset = fBeamSecH / 2 - fBeamSecSz + fEccentricityZ;
                         // Raises the start by half the height difference, e.g. HS 300, HE 500
                         // gives Dz 100.
                         TeklaBeam.StartPointOffset.Dz = (fTaperedHE - fTaperedHS) / 2;
@@ -88,7 +88,7 @@ namespace TeklaAPI
                         break;
                     default:
                         TeklaBeam.StartPointOffset.Dz = 0;
-                        TeklaBeam.Position.DepthOffset = (float)fEccentricityZ;
+                        TeklaBeam.Position.DepthOffset = fEccentricityZ;
                         break;
                 }
 
@@ -96,7 +96,7 @@ namespace TeklaAPI
                 // MIDDLE.
                 TeklaBeam.Position.Plane = Position.PlaneEnum.MIDDLE;
                 TeklaBeam.Position.Depth = Position.DepthEnum.MIDDLE;
-                TeklaBeam.Position.PlaneOffset = (float)fEccentricityY;
+                TeklaBeam.Position.PlaneOffset = fEccentricityY;
                 TeklaBeam.Class = nLayer.ToString();
                 TeklaBeam.Insert();
 

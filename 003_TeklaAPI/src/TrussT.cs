@@ -36,7 +36,7 @@ namespace TeklaAPI
                 if (beSet == true)
                 {
                     // The offset is negative, so fEcc 50 gives Dz -50.
-                    tmpBeam.StartPointOffset.Dz = -(double)TR.fEcc;
+                    tmpBeam.StartPointOffset.Dz = -TR.fEcc;
                     beSet = false;
                 }
             }
@@ -44,7 +44,7 @@ namespace TeklaAPI
             {
                 if (beSet == true)
                 {
-                    tmpBeam.StartPointOffset.Dz = -(double)TR.fEcc;
+                    tmpBeam.StartPointOffset.Dz = -TR.fEcc;
                     beSet = false;
                 }
 
@@ -53,7 +53,7 @@ namespace TeklaAPI
             {
                 if (beSet == true)
                 {
-                    tmpBeam.EndPointOffset.Dz = -(double)TR.fEcc;
+                    tmpBeam.EndPointOffset.Dz = -TR.fEcc;
                     beSet = false;
                 }
             }
@@ -61,7 +61,7 @@ namespace TeklaAPI
             {
                 if (beSet == true)
                 {
-                    tmpBeam.EndPointOffset.Dz = -(double)TR.fEcc;
+                    tmpBeam.EndPointOffset.Dz = -TR.fEcc;
                     beSet = false;
                 }
             }
