@@ -27,13 +27,11 @@ namespace TeklaAPI
             Detail detail = new Detail();
             detail.SetPrimaryObject(objBeam);
             detail.SetReferencePoint(PickPoint);
-            Vector oV;
-            oV = new Vector(1000, 0.0, 0.0);
 
             detail.Number = 1042;
             // Everything set below comes after this load, so it overrides the standard file.
             bool comp_status = detail.LoadAttributesFromFile("standard");
-            detail.UpVector = oV;
+            detail.UpVector = new Vector(1000, 0.0, 0.0);
             detail.PositionType = (Tekla.Structures.PositionTypeEnum)3;
             detail.DetailType = (Tekla.Structures.DetailTypeEnum)0;
             detail.AutoDirectionType = (Tekla.Structures.AutoDirectionTypeEnum)4;
@@ -50,9 +48,8 @@ namespace TeklaAPI
             detail.SetAttribute("e2", -2147483648.0); //缺省
             detail.SetAttribute("rw1", -2147483648.0); //缺省
             // The plate width is reduced by w1 on each side, so bp 400 and w1 60 give "280".
-            double dTemp = RP.fEndPlatebp - 2 * RP.fEndPlatew1;
-            string temp = dTemp.ToString(CultureInfo.InvariantCulture);
-            detail.SetAttribute("lwd", temp);
+            double dLwd = RP.fEndPlatebp - 2 * RP.fEndPlatew1;
+            detail.SetAttribute("lwd", dLwd.ToString(CultureInfo.InvariantCulture));
             detail.SetAttribute("w2_size", RP.fWeldAwfu);
             detail.SetAttribute("w2_size2", RP.fWeldAwfu);
             detail.SetAttribute("w1_size", RP.fWeldAww);

@@ -79,9 +79,8 @@ namespace TeklaAPI
             connection.SetAttribute("rw1", -2147483648.0); //缺省值
             connection.SetAttribute("rw2", -2147483648.0); //缺省值
             // Same width rule as the base plate: bp 400 and w1 60 give "280".
-            double fTemp = RP.fEndPlatebp - 2 * RP.fEndPlatew1;
-            string strTemp = fTemp.ToString(CultureInfo.InvariantCulture);
-            connection.SetAttribute("lwd", strTemp);
+            double dLwd = RP.fEndPlatebp - 2 * RP.fEndPlatew1;
+            connection.SetAttribute("lwd", dLwd.ToString(CultureInfo.InvariantCulture));
             connection.SetAttribute("lbd", strBoltRowPosition);
             connection.SetAttribute("rb1", RP.fe1);
             connection.SetAttribute("nb2", 0);
@@ -233,9 +232,8 @@ namespace TeklaAPI
             connection.SetAttribute("diameter", RP.fBoltDiameter);
             connection.SetAttribute("screwdin", strBolt);
             connection.SetAttribute("nb", RP.nBoltRowNumber);
-            double fTemp = RP.fEndPlatebp - 2 * RP.fEndPlatew1;
-            string temp = fTemp.ToString(CultureInfo.InvariantCulture);
-            connection.SetAttribute("lwd", temp);
+            double dLwd = RP.fEndPlatebp - 2 * RP.fEndPlatew1;
+            connection.SetAttribute("lwd", dLwd.ToString(CultureInfo.InvariantCulture));
             connection.SetAttribute("lbd", strBoltRowPosition);
             connection.SetAttribute("lbtyp", 1);
             // lbtyp 1 with lba = a1 + e1, so a1 50 and e1 40 give 90. The haunched path uses lbtyp

@@ -107,8 +107,7 @@ namespace TeklaAPI
             // Bolt gauge is the plate width less both edge distances, e.g. bp 200 and w1 40 give
             // 120. It is passed as a string.
             double fLwd = SP.fEndPlatebp - 2 * SP.fEndPlatew1;
-            string arf = fLwd.ToString(CultureInfo.InvariantCulture);
-            aTeklaConnection.SetAttribute("lwd", arf);
+            aTeklaConnection.SetAttribute("lwd", fLwd.ToString(CultureInfo.InvariantCulture));
             #endregion
 
             bool bResult = aTeklaConnection.Insert();
