@@ -67,8 +67,8 @@ namespace TeklaAPI
             Conn.SetAttribute("tpl1", B2BM.fEndPlatetp);
             // The plate height plus the edge distance beyond the beam height, negated. For
             // example, hp 500, beam height 400 and a1 30 give -130.
-            double verval = -(B2BM.fEndPlatehp - Beam_Height + B2BM.fEndPlatea1);
-            Conn.SetAttribute("e2", verval);
+            double e2val = -(B2BM.fEndPlatehp - Beam_Height + B2BM.fEndPlatea1);
+            Conn.SetAttribute("e2", e2val);
             Conn.SetAttribute("mat", strEndPlateMaterialData);
             Conn.SetAttribute("e1", B2BM.fEndPlatea1);
 
@@ -78,8 +78,8 @@ namespace TeklaAPI
                         
             // Whatever remains of the parent height after the plate height and its offset. For
             // example, 500 - 300 - 50 = 150.
-            double e2val = Parent_Height - B2BM.fASM_EndPlateH - B2BM.fASM_EndPlateA;
-            Conn.SetAttribute("epr2", e2val);
+            double epr2val = Parent_Height - B2BM.fASM_EndPlateH - B2BM.fASM_EndPlateA;
+            Conn.SetAttribute("epr2", epr2val);
             Conn.SetAttribute("mat4", strAssemblerMaterialData);
             Conn.SetAttribute("epr1", B2BM.fASM_EndPlateA);
             
@@ -99,16 +99,16 @@ namespace TeklaAPI
 
             Conn.SetAttribute("r1", B2BM.fASM_WebPlateChamferSize);
 
-            double fBF=0;
+            double Parent_FlangeThickness=0;
             double hpl3val;
             // hpl3 is only set for a partial-height web plate. For a full-height plate the value
             // from the standard file stays.
             if (B2BM.bASM_WebPlateFullHeight == false)
             {
-                fBF = 0;
-                Parent_Obj.GetReportProperty("PROFILE.FLANGE_THICKNESS", ref fBF);
+                Parent_FlangeThickness = 0;
+                Parent_Obj.GetReportProperty("PROFILE.FLANGE_THICKNESS", ref Parent_FlangeThickness);
                 // Beam height less the parent's flange thickness. For example, 400 - 15 = 385.
-                hpl3val = Beam_Height - fBF;
+                hpl3val = Beam_Height - Parent_FlangeThickness;
                 Conn.SetAttribute("hpl3", hpl3val);
             }
 

@@ -39,9 +39,9 @@ namespace TeklaAPI
                 bRes = RigidPlateCon.Add(ref RP, strEndPlateMaterialData, strBoltRowPosition, strBoltMaterialData, false);
                 // The parent and beam IDs are swapped so the second call connects the other member
                 // as the parent. Because RP is ref, the caller sees the swapped IDs afterwards.
-                int chm = RP.nParent_ID;
+                int nTemp = RP.nParent_ID;
                 RP.nParent_ID = RP.nBeam_ID;
-                RP.nBeam_ID = chm;
+                RP.nBeam_ID = nTemp;
                 bRes &= RigidPlateCon.Add(ref RP, strEndPlateMaterialData, strBoltRowPosition, strBoltMaterialData, false);
                 return bRes;
             }
@@ -75,28 +75,28 @@ namespace TeklaAPI
             Conn.SetAttribute("rb1", RP.fe1);
 
             // Tapered initialization values
-            double fPSY = 0.0;
-            double fPEY = 0.0;
+            double fPStartZ = 0.0;
+            double fPEndZ = 0.0;
             double fPtilt = 0.0;
-            double fPSHeight = 0.0;
-            double fPEHeight = 0.0;
+            double fPLength = 0.0;
+            double fPHeight = 0.0;
             double fPtiltCos = 0.0;
             double fHaunchH = 0.0;
 
-            Parent_Obj.GetReportProperty("START_Z", ref fPSY);
-            Parent_Obj.GetReportProperty("END_Z", ref fPEY);
-            Parent_Obj.GetReportProperty("LENGTH_GROSS", ref fPSHeight);
-            Parent_Obj.GetReportProperty("PROFILE.HEIGHT", ref fPEHeight);
+            Parent_Obj.GetReportProperty("START_Z", ref fPStartZ);
+            Parent_Obj.GetReportProperty("END_Z", ref fPEndZ);
+            Parent_Obj.GetReportProperty("LENGTH_GROSS", ref fPLength);
+            Parent_Obj.GetReportProperty("PROFILE.HEIGHT", ref fPHeight);
 
             // The tilt is the arcsine of the Z rise over the gross length. For example, a rise of
             // 500 over a length of 1000 gives 30° (0.5236 rad). A zero length makes the division
             // invalid.
-            fPtilt = Math.Asin(Math.Abs((fPEY - fPSY) / fPSHeight));
+            fPtilt = Math.Asin(Math.Abs((fPEndZ - fPStartZ) / fPLength));
             // The horizontal projection of the haunch length plus the plate thickness. For
             // example, (500 + 20) × cos 30° ≈ 450.3.
             fPtiltCos = (RP.fLowerHaunchLw + RP.fEndPlatetp) * Math.Cos(fPtilt);
             
-            fHaunchH = fPEHeight / 2 / Math.Cos(fPtilt) + (RP.fEndPlatetp * Math.Tan(fPtilt));
+            fHaunchH = fPHeight / 2 / Math.Cos(fPtilt) + (RP.fEndPlatetp * Math.Tan(fPtilt));
             fHaunchH = fHaunchH + RP.fLowerHaunchhw + RP.fLowerHaunchtf + (RP.fEndPlatetp * Math.Tan(0.5 * fPtilt));
             fHaunchH += RP.fEndPlatetp / Math.Cos(0.5 * fPtilt);
 
@@ -201,9 +201,9 @@ namespace TeklaAPI
             Conn.SetAttribute("tol2", SP_Web.fSplicegap);
 
             // FLANGE
-            string strBoltType1 = Global.ConvertBoltType(strSpicedPlateFlangeBoltMaterialData);
+            string strFlangeBoltType = Global.ConvertBoltType(strSpicedPlateFlangeBoltMaterialData);
             Conn.SetAttribute("diameter2", SP_Flange.fBoltDiameter);
-            Conn.SetAttribute("screwdin2", strBoltType1);
+            Conn.SetAttribute("screwdin2", strFlangeBoltType);
             Conn.SetAttribute("nb2", SP_Flange.nBoltRowNumber / 2);
             Conn.SetAttribute("nw2", SP_Flange.nBoltColNumber / 2);
             Conn.SetAttribute("lba2", SP_Flange.fBolte1);

@@ -68,14 +68,14 @@ namespace TeklaAPI
             Detail_Conn.SetAttribute("rw1", RP.fEndPlatew1);
             Detail_Conn.SetAttribute("rw2", RP.fEndPlatew1);
 
-            float Lwdw = RP.fEndPlatew2 - RP.fEndPlatew1;
+            float fLwdSide = RP.fEndPlatew2 - RP.fEndPlatew1;
             // Three spacings for four bolt columns, matching nw = 4. For example, bp 400, w1 50
             // and w2 120 give "70 160 70". Edge plus spacings then add back to 50 + 70 + 160 + 70
             // + 50 = 400.
-            float Lwdpw = RP.fEndPlatebp - (2 * (RP.fEndPlatew1 + Lwdw)) ;
-            string strNewLwd = Lwdw.ToString(CultureInfo.InvariantCulture) + " " + Lwdpw.ToString(CultureInfo.InvariantCulture) + " " + Lwdw.ToString(CultureInfo.InvariantCulture);
+            float fLwdMiddle = RP.fEndPlatebp - (2 * (RP.fEndPlatew1 + fLwdSide)) ;
+            string strLwd = fLwdSide.ToString(CultureInfo.InvariantCulture) + " " + fLwdMiddle.ToString(CultureInfo.InvariantCulture) + " " + fLwdSide.ToString(CultureInfo.InvariantCulture);
 
-            Detail_Conn.SetAttribute("lwd", strNewLwd);
+            Detail_Conn.SetAttribute("lwd", strLwd);
             Detail_Conn.SetAttribute("lbd", strBoltRowPosition);
             Detail_Conn.SetAttribute("nw", 4);       
             
@@ -89,13 +89,13 @@ namespace TeklaAPI
             Detail_Conn.SetAttribute("hpl2", RP.fHs);
             Detail_Conn.SetAttribute("tpl2", RP.fTs);
             Detail_Conn.SetAttribute("tpl3", RP.fTb);
-            double fContBF = 0;
-            double fContBH = 0;
-            Beam_Obj.GetReportProperty("PROFILE.HEIGHT", ref fContBH);
+            double fBpl1 = 0;
+            double fProfileHeight = 0;
+            Beam_Obj.GetReportProperty("PROFILE.HEIGHT", ref fProfileHeight);
             // Half of the plate height that extends beyond the profile. For example, (600 - 400) /
             // 2 = 100.
-            fContBF = 0.5 * (RP.fEndPlatehp - fContBH);
-            Detail_Conn.SetAttribute("bpl1", fContBF);
+            fBpl1 = 0.5 * (RP.fEndPlatehp - fProfileHeight);
+            Detail_Conn.SetAttribute("bpl1", fBpl1);
 
             // Web stiffening plates
             if (RP.bRibNeedStiff)

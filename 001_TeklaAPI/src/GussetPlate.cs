@@ -108,16 +108,16 @@ namespace TeklaAPI
                 // Closed splice plates (types 3 and 4) split the bolt rows in two, so 6 rows give
                 // nb 3. The division is in float, so an odd count gives a half row: 5 gives 2.5.
                 // Types outside 1-4 keep the divisor 1 and leave atab1 at its template value.
-                float dRowNumbber = 1f;
+                float fRowDivisor = 1f;
                 if (tGP_Conn.nSP_PlateType == 1 || tGP_Conn.nSP_PlateType == 2)
                 {
                     oConnection.SetAttribute("atab1", 0); //OPEN
-                    dRowNumbber = 1f;
+                    fRowDivisor = 1f;
                 }
                 if (tGP_Conn.nSP_PlateType == 3 || tGP_Conn.nSP_PlateType == 4)
                 {
                     oConnection.SetAttribute("atab1", 3); //CLOSE
-                    dRowNumbber = 2f;
+                    fRowDivisor = 2f;
                 }
 
                 oConnection.SetAttribute("tpl2", tGP_Conn.fSP_Platetp);
@@ -130,8 +130,8 @@ namespace TeklaAPI
                 // Inner distance is the plate height minus both end distances, the pitch spans and
                 // the gap. For example, hp 300, E1 40, 4 rows closed (2 per side), P1 70 and gap
                 // 10 give 300 - 80 - 70 - 10 = 140.
-                double dTmpIn = (tGP_Conn.fSP_Platehp - 2 * tGP_Conn.fE1 - (tGP_Conn.nBoltRowNumber / dRowNumbber - 1) * tGP_Conn.fP1 - tGP_Conn.fGap);
-                oConnection.SetAttribute("in", dTmpIn);
+                double dInnerDist = (tGP_Conn.fSP_Platehp - 2 * tGP_Conn.fE1 - (tGP_Conn.nBoltRowNumber / fRowDivisor - 1) * tGP_Conn.fP1 - tGP_Conn.fGap);
+                oConnection.SetAttribute("in", dInnerDist);
                 oConnection.SetAttribute("mat4", strSP_Material);
                 oConnection.SetAttribute("tpl3", 0);
                 // Types 1 and 4 set cut1 to 0, and types 2 and 3 set it to 1. Other types leave
@@ -148,7 +148,7 @@ namespace TeklaAPI
                 oConnection.SetAttribute("diameter", tGP_Conn.fBoltDiameter);
                 oConnection.SetAttribute("nw", tGP_Conn.nBoltColNumber);
                 oConnection.SetAttribute("lwd", tGP_Conn.fPlatew2);
-                oConnection.SetAttribute("nb", tGP_Conn.nBoltRowNumber / dRowNumbber);
+                oConnection.SetAttribute("nb", tGP_Conn.nBoltRowNumber / fRowDivisor);
                 oConnection.SetAttribute("rb1", tGP_Conn.fE1);
                 oConnection.SetAttribute("lba", tGP_Conn.fE1);
                 oConnection.SetAttribute("adist2", tGP_Conn.fGap);
@@ -167,7 +167,7 @@ namespace TeklaAPI
                     oConnection.SetAttribute("diameter3", MI.fBoltDiameter);
                     oConnection.SetAttribute("nw3", MI.nBoltColNumber);
                     oConnection.SetAttribute("lwd3", MI.fPlatew2);
-                    oConnection.SetAttribute("nb3", MI.nBoltRowNumber / dRowNumbber);
+                    oConnection.SetAttribute("nb3", MI.nBoltRowNumber / fRowDivisor);
                     oConnection.SetAttribute("rb3", MI.fE1);
                     oConnection.SetAttribute("lba3", MI.fE1);
                 }
@@ -183,7 +183,7 @@ namespace TeklaAPI
                             oConnection.SetAttribute("diameter3", LO.fBoltDiameter);
                             oConnection.SetAttribute("nw3", LO.nBoltColNumber);
                             oConnection.SetAttribute("lwd3", LO.fPlatew2);
-                            oConnection.SetAttribute("nb3", LO.nBoltRowNumber / dRowNumbber);
+                            oConnection.SetAttribute("nb3", LO.nBoltRowNumber / fRowDivisor);
                             oConnection.SetAttribute("rb3", LO.fE1);
                             oConnection.SetAttribute("lba3", LO.fE1);
                         }
@@ -192,7 +192,7 @@ namespace TeklaAPI
                             oConnection.SetAttribute("diameter4", LO.fBoltDiameter);
                             oConnection.SetAttribute("nw4", LO.nBoltColNumber);
                             oConnection.SetAttribute("lwd4", LO.fPlatew2);
-                            oConnection.SetAttribute("nb4", LO.nBoltRowNumber / dRowNumbber);
+                            oConnection.SetAttribute("nb4", LO.nBoltRowNumber / fRowDivisor);
                             oConnection.SetAttribute("rb4", LO.fE1);
                             oConnection.SetAttribute("lba4", LO.fE1);
                         }
@@ -222,18 +222,18 @@ namespace TeklaAPI
                 // with neither x nor y zero leaves zsuunta at its template value.
                 if (GP.nIsColumn == 1 && nSecondaryObjsNr == 1)
                 {
-                    double tmpX = 0, tmpY = 0, tmpZ = 0;
+                    double dDirX = 0, dDirY = 0, dDirZ = 0;
                     ModelObject moPart = oParts[0] as ModelObject;
                     // Its a column connection
                     // Get part orientation value
-                    Global.GetOp(moPart, ref tmpX, ref tmpY, ref tmpZ);
+                    Global.GetOp(moPart, ref dDirX, ref dDirY, ref dDirZ);
 
-                    if (tmpX == 0) // Column vertical?
+                    if (dDirX == 0) // Column vertical?
                     {
                         oConnection.SetAttribute("zsuunta", 4); // WebDown
                     }
                     else
-                        if (tmpY == 0) //Column horizontal?
+                        if (dDirY == 0) //Column horizontal?
                         {
                             oConnection.SetAttribute("zsuunta", 6); // NegativeX
                         }
