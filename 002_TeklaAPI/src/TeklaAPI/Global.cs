@@ -290,41 +290,41 @@ namespace TeklaAPI
         /// Convert bolt types
         public static string ConvertBoltType(string name)
         {
-            string name2;
+            string strBoltType;
             // Unlike ConvertMaterial, this leaves the input untouched and returns the catalogue
             // name. Any unknown or null grade falls back to "7990", the same result as "5.8".
             switch (name)
             {
                 case "4.6":
-                    name2 = "7990-4.6";
+                    strBoltType = "7990-4.6";
                     break;
 
                 case "4.8":
-                    name2 = "EN-24016-24034-4.8";
+                    strBoltType = "EN-24016-24034-4.8";
                     break;
 
                 case "5.6":
-                    name2 = "7990-5.6";
+                    strBoltType = "7990-5.6";
                     break;
 
                 case "5.8":
-                    name2 = "7990";
+                    strBoltType = "7990";
                     break;
 
                 case "8.8":
-                    name2 = "7991-8.8";
+                    strBoltType = "7991-8.8";
                     break;
 
                 case "10.9":
-                    name2 = "6914-6917-6916-10.9";
+                    strBoltType = "6914-6917-6916-10.9";
                     break;
 
                 default:
-                    name2 = "7990";
+                    strBoltType = "7990";
                     break;
             }
 
-            return name2;
+            return strBoltType;
         }
     }
 }
