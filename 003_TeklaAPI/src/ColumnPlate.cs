@@ -22,11 +22,11 @@ namespace TeklaAPI
             objBeam.GetReportProperty("START_Y", ref dStartY);
             objBeam.GetReportProperty("START_Z", ref dStartZ);
 
-            var PickPoint = new Point(dStartX, dStartY, dStartZ);
+            var refPoint = new Point(dStartX, dStartY, dStartZ);
 
             Detail detail = new Detail();
             detail.SetPrimaryObject(objBeam);
-            detail.SetReferencePoint(PickPoint);
+            detail.SetReferencePoint(refPoint);
 
             detail.Number = 1042;
             // Everything set below comes after this load, so it overrides the standard file.
@@ -37,7 +37,7 @@ namespace TeklaAPI
             detail.AutoDirectionType = (Tekla.Structures.AutoDirectionTypeEnum)4;
 
             detail.Name = "Base Plate"; //BasePlate
-            string bBolt = Global.ConvertBoltType(strBoltMaterialData);
+            string strBoltType = Global.ConvertBoltType(strBoltMaterialData);
             // ConvertMaterial rewrites the string through ref, so it must run before "mat" is set.
             Global.ConvertMaterial(ref strEndPlateMaterialData);
             detail.SetAttribute("tpl1", RP.fEndPlatetp);
@@ -55,7 +55,7 @@ namespace TeklaAPI
             detail.SetAttribute("w1_size", RP.fWeldAww);
             detail.SetAttribute("w1_size2", RP.fWeldAww);
             detail.SetAttribute("diameter", RP.fBoltDiameter);
-            detail.SetAttribute("screwdin", bBolt);
+            detail.SetAttribute("screwdin", strBoltType);
             detail.SetAttribute("nb", RP.nBoltRowNumber);
             detail.SetAttribute("rw1", RP.fEndPlatew1);
             detail.SetAttribute("lbd", strBoltRowPosition);
@@ -121,10 +121,10 @@ namespace TeklaAPI
             // Centring depth and plane keeps the contour points on the plate's mid-surface.
             cPlate.Position.Depth = Position.DepthEnum.MIDDLE;
             cPlate.Position.Plane = Position.PlaneEnum.MIDDLE;
-            string tmpString = "BL";
+            string strProfile = "BL";
             // Thickness 12 gives "BL12" and 12.5 gives "BL12.5".
-            tmpString += fThickness.ToString(CultureInfo.InvariantCulture);
-            cPlate.Profile.ProfileString = tmpString;
+            strProfile += fThickness.ToString(CultureInfo.InvariantCulture);
+            cPlate.Profile.ProfileString = strProfile;
             cPlate.Insert();
 
             return (model.CommitChanges());
@@ -142,30 +142,30 @@ namespace TeklaAPI
 
             double dStartX = 0;
             double dStartY = 0;
+            double dLowerZ = 0;
             double dStartZ = 0;
-            double dStartZ1 = 0;
-            double dEndZ1 = 0;
+            double dEndZ = 0;
 
             objBeam.GetReportProperty("START_X", ref dStartX);
             objBeam.GetReportProperty("START_Y", ref dStartY);
-            objBeam.GetReportProperty("START_Z", ref dStartZ1);
-            objBeam.GetReportProperty("END_Z", ref dEndZ1);
+            objBeam.GetReportProperty("START_Z", ref dStartZ);
+            objBeam.GetReportProperty("END_Z", ref dEndZ);
             // Only Z takes the lower of the two ends. X and Y always come from the start point.
-            if (dStartZ1 > dEndZ1) //取基准点
+            if (dStartZ > dEndZ) //取基准点
             {
-                dStartZ = dEndZ1;
+                dLowerZ = dEndZ;
             }
             else
             {
-                dStartZ = dStartZ1;
+                dLowerZ = dStartZ;
             }
-            var PickPoint = new Point(dStartX, dStartY, dStartZ);
+            var refPoint = new Point(dStartX, dStartY, dLowerZ);
 
             Detail detail = new Detail();
             detail.Number = 1014;
             detail.Name = "Stiffened base plate";
             detail.SetPrimaryObject(objBeam);
-            detail.SetReferencePoint(PickPoint);
+            detail.SetReferencePoint(refPoint);
             // Number, Name and the reference point are set before this load. Directions and
             // attributes are set after it.
             bool comp_status = detail.LoadAttributesFromFile("standard");
@@ -181,17 +181,17 @@ namespace TeklaAPI
 
             //生成螺栓 
             detail.SetAttribute("diameter", RP.fBoltDiameter);
-            string bBolt = Global.ConvertBoltType(strBoltMaterialData);
-            detail.SetAttribute("screwdin", bBolt);
+            string strBoltType = Global.ConvertBoltType(strBoltMaterialData);
+            detail.SetAttribute("screwdin", strBoltType);
             detail.SetAttribute("rw1", RP.fEndPlatew1);
             detail.SetAttribute("rw2", RP.fEndPlatew1);
 
-            // The three spacings fTemp, fTemp2, fTemp add up to bp - 2*w1. For example, bp 500, w1
-            // 50 and w2 100 give "50 300 50".
-            float fTemp = RP.fEndPlatew2 - RP.fEndPlatew1;
-            float fTemp2 = RP.fEndPlatebp - 2 * (RP.fEndPlatew1 + fTemp);
-            string temp = fTemp.ToString(CultureInfo.InvariantCulture) + " " + fTemp2.ToString(CultureInfo.InvariantCulture) + " " + fTemp.ToString(CultureInfo.InvariantCulture);
-            detail.SetAttribute("lwd", temp);
+            // The three spacings fLwdSide, fLwdMiddle, fLwdSide add up to bp - 2*w1. For example,
+            // bp 500, w1 50 and w2 100 give "50 300 50".
+            float fLwdSide = RP.fEndPlatew2 - RP.fEndPlatew1;
+            float fLwdMiddle = RP.fEndPlatebp - 2 * (RP.fEndPlatew1 + fLwdSide);
+            string strLwd = fLwdSide.ToString(CultureInfo.InvariantCulture) + " " + fLwdMiddle.ToString(CultureInfo.InvariantCulture) + " " + fLwdSide.ToString(CultureInfo.InvariantCulture);
+            detail.SetAttribute("lwd", strLwd);
             detail.SetAttribute("lbd", strBoltRowPosition);
             // Four bolts across match the three spacings in lwd.
             detail.SetAttribute("nw", 4);
@@ -206,13 +206,13 @@ namespace TeklaAPI
             detail.SetAttribute("tpl2", RP.fTs);
             //增加端板和柱子的连接劲板
             detail.SetAttribute("tpl3", RP.fTb);
-            double TempValue = 0;
-            double TempH = 0;
-            objBeam.GetReportProperty("PROFILE.HEIGHT", ref TempH);
+            double dBpl1 = 0;
+            double dProfileHeight = 0;
+            objBeam.GetReportProperty("PROFILE.HEIGHT", ref dProfileHeight);
             // Half the difference between plate height and column profile height. For example, hp
             // 600 and height 400 give 100.
-            TempValue = (RP.fEndPlatehp - TempH) * 0.5;
-            detail.SetAttribute("bpl1", TempValue);
+            dBpl1 = (RP.fEndPlatehp - dProfileHeight) * 0.5;
+            detail.SetAttribute("bpl1", dBpl1);
 
             //检测是否需要垫板
             if (RP.bRibNeedStiff)

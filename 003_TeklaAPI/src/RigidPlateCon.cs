@@ -16,9 +16,9 @@ namespace TeklaAPI
         public static bool Add(ref Defs.t_PlateCon RP, string strEndPlateMaterialData, string strBoltRowPosition, string strBoltMaterialData, bool bMove)
         {
             model = new Tekla.Structures.Model.Model(); //创建 Tekla 模型本身的一个类，用来与 Tekla 进行交互
-            var objChord = model.SelectModelObject(new Tekla.Structures.Identifier(RP.nParent_ID));
-            // The parent must be a Beam. temp is used for the move and for the profile reads.
-            Tekla.Structures.Model.Beam temp = objChord as Tekla.Structures.Model.Beam;
+            var objParent = model.SelectModelObject(new Tekla.Structures.Identifier(RP.nParent_ID));
+            // The parent must be a Beam. parentBeam is used for the move and for the profile reads.
+            Tekla.Structures.Model.Beam parentBeam = objParent as Tekla.Structures.Model.Beam;
             // Lifts whichever parent end is higher by 200. When both Z values are equal, the end
             // point is lifted. The change is applied to the model before any connection is made.
             if (bMove)
@@ -26,34 +26,34 @@ namespace TeklaAPI
                 //位置变化(为了端板上螺栓孔能打出来)
                 double dStartZ = 0;
                 double dEndZ = 0;
-                objChord.GetReportProperty("START_Z", ref dStartZ);
-                objChord.GetReportProperty("END_Z", ref dEndZ);
+                objParent.GetReportProperty("START_Z", ref dStartZ);
+                objParent.GetReportProperty("END_Z", ref dEndZ);
                 if (dStartZ > dEndZ)
                 {
                     dStartZ = dStartZ + 200;
-                    temp.StartPoint.Z = dStartZ;
+                    parentBeam.StartPoint.Z = dStartZ;
                 }
                 else
                 {
                     dEndZ = dEndZ + 200;
-                    temp.EndPoint.Z = dEndZ;
+                    parentBeam.EndPoint.Z = dEndZ;
                 }
-                temp.Modify();
-                objChord.Modify();
+                parentBeam.Modify();
+                objParent.Modify();
             }
             var objBeam = model.SelectModelObject(new Tekla.Structures.Identifier(RP.nBeam_ID));
 
             // True only when both haunch types are 0. That case goes to the plain end plate (144)
             // after any bMove lift has already been applied.
-            bool beHaunch = (RP.nUpperHaunchType == 0) && (RP.nLowerHaunchType == 0);
-            if (beHaunch)
+            bool bNoHaunch = (RP.nUpperHaunchType == 0) && (RP.nLowerHaunchType == 0);
+            if (bNoHaunch)
             {
                 return NotHaunchEndPlateConn(ref RP, strEndPlateMaterialData, strBoltRowPosition, strBoltMaterialData);
             }
             Connection connection = new Connection();
             connection.Number = 40;
             connection.Name = "Haunched moment end plate";
-            connection.SetPrimaryObject(objChord);
+            connection.SetPrimaryObject(objParent);
             connection.SetSecondaryObject(objBeam);
 
             connection.LoadAttributesFromFile("standard");
@@ -123,9 +123,9 @@ namespace TeklaAPI
                 double dColumhr = 0;
                 double dColumbf = 0;
 
-                temp.GetReportProperty("PROFILE.HEIGHT", ref dColumHeight);
-                temp.GetReportProperty("PROFILE.FLANGE_THICKNESS", ref dColumtf);
-                temp.GetReportProperty("PROFILE.ROUNDING_RADIUS_1", ref dColumhr);
+                parentBeam.GetReportProperty("PROFILE.HEIGHT", ref dColumHeight);
+                parentBeam.GetReportProperty("PROFILE.FLANGE_THICKNESS", ref dColumtf);
+                parentBeam.GetReportProperty("PROFILE.ROUNDING_RADIUS_1", ref dColumhr);
                 dColumbf = dColumHeight - 2 * (dColumtf + dColumhr); //受力作用面的宽度
                 connection.SetAttribute("bpl9", dColumbf);
             }
@@ -210,10 +210,10 @@ namespace TeklaAPI
             connection.Number = 144; //tekla 构件编号
             connection.Name = "End plate";
 
-            var objChord = model.SelectModelObject(new Tekla.Structures.Identifier(RP.nParent_ID));
+            var objParent = model.SelectModelObject(new Tekla.Structures.Identifier(RP.nParent_ID));
             var objBeam = model.SelectModelObject(new Tekla.Structures.Identifier(RP.nBeam_ID));
 
-            connection.SetPrimaryObject(objChord);
+            connection.SetPrimaryObject(objParent);
             connection.SetSecondaryObject(objBeam);
 
             connection.LoadAttributesFromFile("standard");
