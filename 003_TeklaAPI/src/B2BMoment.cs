@@ -32,7 +32,7 @@ namespace TeklaAPI
             oParent1.GetReportProperty("PROFILE.HEIGHT", ref dParentHeight);
             oBeam1.GetReportProperty("PROFILE.ECCENTRICITY_Y", ref dBeamEcc_y);
 
-            double dSourceRef = Math.Abs(dParentHeight - dBeamHeight);
+            double dHeightDiff = Math.Abs(dParentHeight - dBeamHeight);
 
             // The secondary member must be a Beam. Otherwise oB is null and the Modify call below
             // throws.
@@ -43,7 +43,7 @@ namespace TeklaAPI
             // depth offset of 50.
             if ((dParentHeight > dBeamHeight) && (dBeamEcc_y == 0))
             {
-                oB.Position.DepthOffset = dSourceRef / 2.0;
+                oB.Position.DepthOffset = dHeightDiff / 2.0;
             }
 
             oB.Modify();
@@ -68,8 +68,8 @@ namespace TeklaAPI
 
             oConnection.SetAttribute("tpl1", B2BM.fEndPlatetp);
             // A plate height of 400, a beam height of 300 and an a1 of 20 give e2 = -120.
-            double dEp2epr = -(B2BM.fEndPlatehp - dBeamHeight + B2BM.fEndPlatea1);
-            oConnection.SetAttribute("e2", dEp2epr);
+            double dE2 = -(B2BM.fEndPlatehp - dBeamHeight + B2BM.fEndPlatea1);
+            oConnection.SetAttribute("e2", dE2);
             oConnection.SetAttribute("mat", strEndPlateMaterialData);
             oConnection.SetAttribute("e1", B2BM.fEndPlatea1);
             oConnection.SetAttribute("tpl2", B2BM.fASM_EndPlateT);
@@ -77,8 +77,8 @@ namespace TeklaAPI
             oConnection.SetAttribute("mat2", strEndPlateMaterialData);
             // This is the parent depth left below the plate. A parent of 400, an H of 300 and an A
             // of 50 give 50.
-            double dTempEpr2 = dParentHeight - B2BM.fASM_EndPlateH - B2BM.fASM_EndPlateA;
-            oConnection.SetAttribute("epr2", dTempEpr2);
+            double dEpr2 = dParentHeight - B2BM.fASM_EndPlateH - B2BM.fASM_EndPlateA;
+            oConnection.SetAttribute("epr2", dEpr2);
             oConnection.SetAttribute("mat4", strAssemblerMaterialData);
             oConnection.SetAttribute("epr1", B2BM.fASM_EndPlateA);
 
@@ -99,10 +99,10 @@ namespace TeklaAPI
             // the beam height less the parent's flange thickness, for example 300 - 10 = 290.
             if (!B2BM.bASM_WebPlateFullHeight)
             {
-                double dBeam38Tf = 0;
-                oParent1.GetReportProperty("PROFILE.FLANGE_THICKNESS", ref dBeam38Tf);
-                double dBeam38Hpl3 = dBeamHeight - dBeam38Tf;
-                oConnection.SetAttribute("hpl3", dBeam38Hpl3);
+                double dParentTf = 0;
+                oParent1.GetReportProperty("PROFILE.FLANGE_THICKNESS", ref dParentTf);
+                double dHpl3 = dBeamHeight - dParentTf;
+                oConnection.SetAttribute("hpl3", dHpl3);
             }
             // Shape types 0, 4 and 5 give weld 0. Type 1 gives 2, types 2 and 3 give 3, and any
             // other value gives 1.

@@ -73,27 +73,27 @@ namespace TeklaAPI
 
             double dStartZ = 0;
             double dEndZ = 0;
-            double dBeam1Length = 0;
+            double dParentLength = 0;
             double dAngle = 0;
 
-            double dBeam1Height = 0;
+            double dParentHeight = 0;
 
             oParent1.GetReportProperty("START_Z", ref dStartZ);
             oParent1.GetReportProperty("END_Z", ref dEndZ);
-            oParent1.GetReportProperty("LENGTH_GROSS", ref dBeam1Length);
+            oParent1.GetReportProperty("LENGTH_GROSS", ref dParentLength);
 
             // This is the parent's slope from its end heights. For example, a rise of 500 over a
             // gross length of 10000 gives asin(0.05) ≈ 0.05 rad. A zero length, or a rise greater
             // than the length, gives NaN, which then reaches bdist1 and bdist2.
-            dAngle = Math.Asin(Math.Abs((dEndZ - dStartZ) / dBeam1Length));
+            dAngle = Math.Asin(Math.Abs((dEndZ - dStartZ) / dParentLength));
 
-            oParent1.GetReportProperty("PROFILE.HEIGHT", ref dBeam1Height);
+            oParent1.GetReportProperty("PROFILE.HEIGHT", ref dParentHeight);
 
             // A legalsó belső borda vastagsága
             double dBelsoalsobordaVastagsag = (RP.fLowerHaunchLw + RP.fEndPlatetp) * Math.Cos(dAngle);
 
             // Az a borda hossza
-            double dBelsoalsobordaatmeroja = dBeam1Height / 2 / Math.Cos(dAngle) + RP.fEndPlatetp * Math.Tan(dAngle) + RP.fLowerHaunchhw + RP.fLowerHaunchtf + RP.fEndPlatetp * Math.Tan(0.5 * dAngle) + RP.fEndPlatetp / Math.Cos(0.5 * dAngle);
+            double dBelsoalsobordaatmeroja = dParentHeight / 2 / Math.Cos(dAngle) + RP.fEndPlatetp * Math.Tan(dAngle) + RP.fLowerHaunchhw + RP.fLowerHaunchtf + RP.fEndPlatetp * Math.Tan(0.5 * dAngle) + RP.fEndPlatetp / Math.Cos(0.5 * dAngle);
 
             // Type 0 zeroes both haunch plates and leaves bdist1 and bdist2 at their file values.
             // Type 1 sets only the web plate. Any other value sets both the web and the flange

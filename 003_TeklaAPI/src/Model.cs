@@ -61,14 +61,14 @@ namespace TeklaAPI
                 else
                 {
                     nResult = 1;
-                    ModelObjectSelector oMSelector1 = oModel.GetModelObjectSelector();
-                    ModelObjectEnumerator oMEnumerator = oMSelector1.GetAllObjects();
+                    ModelObjectSelector oMSelector = oModel.GetModelObjectSelector();
+                    ModelObjectEnumerator oMEnumerator = oMSelector.GetAllObjects();
                     // The loop stops at the first matching object, so its cost depends on where
                     // such an object is enumerated.
                     while (oMEnumerator.MoveNext())
                     {
-                        Tekla.Structures.Model.Beam oColumn = oMEnumerator.Current as Tekla.Structures.Model.Beam;
-                        if (oColumn != null)
+                        Tekla.Structures.Model.Beam oBeam = oMEnumerator.Current as Tekla.Structures.Model.Beam;
+                        if (oBeam != null)
                         {
                             nResult = 2;
                             return nResult;

@@ -28,7 +28,7 @@ namespace TeklaAPI
             objBrace.GetReportProperty("END_Z", ref dBrace_EndZ);
             objChord.GetReportProperty("START_Z", ref dChord_StartZ);
             objChord.GetReportProperty("END_Z", ref dChord_EndZ);
-            Tekla.Structures.Model.Beam tmpBeam = objBrace as Tekla.Structures.Model.Beam;
+            Tekla.Structures.Model.Beam braceBeam = objBrace as Tekla.Structures.Model.Beam;
             // Ends are matched by Z only, within 0.01. beSet lets the first match win, so
             // brace-start checks beat brace-end checks and at most one end is offset.
             if (Math.Abs(dBrace_StartZ - dChord_StartZ) < 0.01) //XY 平面相等
@@ -36,7 +36,7 @@ namespace TeklaAPI
                 if (beSet == true)
                 {
                     // The offset is negative, so fEcc 50 gives Dz -50.
-                    tmpBeam.StartPointOffset.Dz = -TR.fEcc;
+                    braceBeam.StartPointOffset.Dz = -TR.fEcc;
                     beSet = false;
                 }
             }
@@ -44,7 +44,7 @@ namespace TeklaAPI
             {
                 if (beSet == true)
                 {
-                    tmpBeam.StartPointOffset.Dz = -TR.fEcc;
+                    braceBeam.StartPointOffset.Dz = -TR.fEcc;
                     beSet = false;
                 }
 
@@ -53,7 +53,7 @@ namespace TeklaAPI
             {
                 if (beSet == true)
                 {
-                    tmpBeam.EndPointOffset.Dz = -TR.fEcc;
+                    braceBeam.EndPointOffset.Dz = -TR.fEcc;
                     beSet = false;
                 }
             }
@@ -61,12 +61,12 @@ namespace TeklaAPI
             {
                 if (beSet == true)
                 {
-                    tmpBeam.EndPointOffset.Dz = -TR.fEcc;
+                    braceBeam.EndPointOffset.Dz = -TR.fEcc;
                     beSet = false;
                 }
             }
 
-            tmpBeam.Modify();
+            braceBeam.Modify();
             objBrace.Modify();
             Connection connection = new Connection();
             connection.SetPrimaryObject(objChord);
